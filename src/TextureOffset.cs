@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class TextureOffset : MonoBehaviour {
+
+	int[] _road_offset=new int[3]{-4,0,4};
+
+	/// <summary>
+	/// Static, so every instance shares this value and each instance's Update subtracts from it
+	/// every frame.
+	/// </summary>
+	static float offsetx = 0;//紋理移動量
+
+	void Start()
+	{
+
+		int _rand_array=Random.Range(0,3);
+		// Moves the parent to this object's x plus -4, 0 or 4, one of three random lanes.
+		gameObject.transform.parent.position=new Vector3(gameObject.transform.position.x+_road_offset[_rand_array],
+		                                    gameObject.transform.position.y,
+		                                    gameObject.transform.position.z);
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+		offsetx -= Time.deltaTime;
+		Vector2 offset = new Vector2(offsetx, 0);
+		renderer.material.SetTextureOffset ("_MainTex", new Vector2 (offsetx, 0));
+	}
+}
