@@ -43,10 +43,7 @@ public static class program
 				Engine.Tilt(float.Parse(rest));
 				break;
 			case "drag":
-				GameObject panel = GameObject.Find(part[0]);
-				panel.transform.localPosition = panel.transform.localPosition + new Vector3(float.Parse(part[1]), 0, 0);
-				Engine.Touch(new Vector2(float.Parse(part[1]), 0));
-				Engine.Frame();
+				drag(part[0], float.Parse(part[1]));
 				break;
 			case "type":
 				string[] typed = rest.Split(' ', 2);
@@ -69,6 +66,15 @@ public static class program
 				break;
 			}
 		}
+	}
+
+	// Moves the object by dx and touches with that delta for a frame.
+	public static void drag(string name, float dx)
+	{
+		GameObject panel = GameObject.Find(name);
+		panel.transform.localPosition = panel.transform.localPosition + new Vector3(dx, 0, 0);
+		Engine.Touch(new Vector2(dx, 0));
+		Engine.Frame();
 	}
 
 	// As an NGUI button does: the handler is sent to the object, with the clicked object.

@@ -443,6 +443,20 @@ public class moto_show : MonoBehaviour
 		m_tip.SetActive(true);
 	}
 	
+	/// <summary>
+	/// A bike, rider or online-tier card was clicked: the choice follows its index (tiers count
+	/// from 1).
+	/// </summary>
+	void select_card(GameObject card)
+	{
+		if(m_moto_check.Contains(card))
+			sys.app.m_select_moto = m_moto_check.IndexOf(card);
+		if(m_dir_check.Contains(card))
+			sys.app.m_select_dir = m_dir_check.IndexOf(card);
+		if(m_nets.Contains(card))
+			sys.app.m_network = m_nets.IndexOf(card) + 1;
+	}
+	
 	void show_moto()
 	{
 		m_moto_id = 100;
@@ -935,7 +949,7 @@ public class moto_show : MonoBehaviour
 	void update_mass()
 	{
 		// A positive value means the refill time has passed, so the full label is shown. Otherwise
-		// the countdown shows the time remaining.
+		// the countdown shows the time remaining, -time.
 		long time = sys.app.get_tick() - sys.app.m_time;
 		if(time > 0 || sys.app.m_mass >= 10)
 		{
@@ -952,7 +966,7 @@ public class moto_show : MonoBehaviour
 			{
 				m_text_label.gameObject.SetActive(true);
 			}
-			m_text_label.text = sys.app.get_time_text((int)time).ToString();
+			m_text_label.text = sys.app.get_time_text((int)-time).ToString();
 		}
 		
 		if(m_mass == sys.app.m_mass)

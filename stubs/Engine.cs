@@ -458,7 +458,7 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			GameObject go = Engine.prefab(path);
-			if (go != null)
+			if (go != null || path == "")
 				return go;
 			string dir = Path.Combine(Engine.ResourcesPath, Path.GetDirectoryName(path));
 			if (!Directory.Exists(dir))
