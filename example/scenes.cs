@@ -249,7 +249,7 @@ public static class scenes
 			renderer(place("way" + (i + 1).ToString("00"), 360f * i / m_way_num, m_radius, 0.8f));
 		}
 		float finish = -180f / m_way_num;
-		box(place("finish", finish, m_radius, 0), new Vector3(0, 3, 0), new Vector3(2, 6, 24), true).gameObject.AddComponent<end_trigger>();
+		box(place("finish", finish, m_radius, 0), new Vector3(0, 1, 0), new Vector3(2, 2, 24), true).gameObject.AddComponent<end_trigger>();
 		for (int i = 0; i < 6; i++)
 		{
 			GameObject start = place("start" + i, finish - (4 + 8 * (i / 2)) * 180 / (Mathf.PI * m_radius), m_radius + (i % 2 == 0 ? -4 : 4), 0.8f);

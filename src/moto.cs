@@ -592,10 +592,9 @@ public class moto : MonoBehaviour {
             }
         }else
         //自动状态
-        if (m_item_id > 0)
+        if (m_getItemID > 0)
         {
-            // A computer bike fires its picked-up item once m_release_time drops below zero. This
-            // path only runs while m_item_id > 0, but it releases m_getItemID.
+            // A computer bike fires its picked-up item once m_release_time drops below zero.
             if (m_release_time < 0)
             {
                 ReleaseGetItem();

@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal static List<GameObject> m_objects = new List<GameObject>();
 		internal static List<KeyValuePair<Object, float>> m_destroys = new List<KeyValuePair<Object, float>>();
 		internal static float m_now;
+		internal static int m_version;
 		internal static bool m_building;
 		internal static string m_level;
 		internal static string m_press;
@@ -49,6 +50,7 @@ namespace UnityEngine
 		static void mark_prefab(GameObject go)
 		{
 			m_objects.Remove(go);
+			m_version++;
 			go.m_prefab = true;
 			foreach (Transform t in go.transform.m_children)
 				mark_prefab(t.gameObject);
@@ -198,6 +200,7 @@ namespace UnityEngine
 				{
 					c.m_destroyed = true;
 					c.gameObject.m_components.Remove(c);
+					m_version++;
 				}
 				return;
 			}
@@ -208,6 +211,7 @@ namespace UnityEngine
 			go.transform.attach(null);
 			go.m_destroyed = true;
 			m_objects.Remove(go);
+			m_version++;
 		}
 
 		// Awake runs once on the active components of a scene object, outside a scene build.

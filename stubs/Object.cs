@@ -98,6 +98,7 @@ namespace UnityEngine
 			m_transform.m_gameObject = this;
 			m_components.Add(m_transform);
 			Engine.m_objects.Add(this);
+			Engine.m_version++;
 		}
 
 		public Transform transform { get { return m_transform; } }
@@ -115,6 +116,7 @@ namespace UnityEngine
 			if (m_active == value)
 				return;
 			m_active = value;
+			Engine.m_version++;
 			if (value)
 				Engine.wake(this);
 		}
@@ -124,6 +126,7 @@ namespace UnityEngine
 			foreach (Transform t in m_transform.m_children.ToArray())
 				t.gameObject.SetActiveRecursively(state);
 			m_active = state;
+			Engine.m_version++;
 			if (state)
 				Engine.wake(this);
 		}
@@ -152,6 +155,7 @@ namespace UnityEngine
 				}
 			}
 			m_components.Add(c);
+			Engine.m_version++;
 			Engine.wake(this);
 			return c;
 		}
@@ -216,6 +220,7 @@ namespace UnityEngine
 		internal List<Transform> m_children = new List<Transform>();
 		Transform m_parent;
 		Vector3 m_euler;
+		Quaternion m_rotation = Quaternion.identity;
 
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
@@ -242,6 +247,7 @@ namespace UnityEngine
 			if (m_parent != null)
 				m_parent.m_children.Remove(this);
 			m_parent = value;
+			Engine.m_version++;
 			if (value != null)
 				value.m_children.Add(this);
 		}
@@ -293,12 +299,16 @@ namespace UnityEngine
 		public Vector3 localEulerAngles
 		{
 			get { return m_euler; }
-			set { m_euler = new Vector3(Mathf.Repeat(value.x, 360), Mathf.Repeat(value.y, 360), Mathf.Repeat(value.z, 360)); }
+			set
+			{
+				m_euler = new Vector3(Mathf.Repeat(value.x, 360), Mathf.Repeat(value.y, 360), Mathf.Repeat(value.z, 360));
+				m_rotation = Quaternion.Euler(m_euler);
+			}
 		}
 
 		public Quaternion localRotation
 		{
-			get { return Quaternion.Euler(m_euler); }
+			get { return m_rotation; }
 			set { localEulerAngles = value.eulerAngles; }
 		}
 

@@ -36,7 +36,11 @@ namespace UnityEngine
 		// Whether an upright box (a character controller) at this centre overlaps this box.
 		internal bool touches(CharacterController c, Vector3 at)
 		{
-			Vector3 p = local(at - world_center), h = half, g = c.half;
+			Vector3 v = at - world_center, h = half, g = c.half;
+			float reach = h.magnitude + g.magnitude;
+			if (v.x * v.x + v.y * v.y + v.z * v.z > reach * reach)
+				return false;
+			Vector3 p = local(v);
 			float r = Math.Max(g.x, g.z);
 			return Math.Abs(p.x) < h.x + r && Math.Abs(p.y) < h.y + g.y && Math.Abs(p.z) < h.z + r;
 		}
@@ -81,19 +85,26 @@ namespace UnityEngine
 	{
 		static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 
+		static List<Collider> s_colliders = new List<Collider>();
+		static int s_version = -1;
+
+		// The live colliders, gathered again only after objects or components change.
 		internal static List<Collider> colliders()
 		{
-			List<Collider> list = new List<Collider>();
+			if (s_version == Engine.m_version)
+				return s_colliders.FindAll(c => c.enabled && !c.m_destroyed);
+			s_version = Engine.m_version;
+			s_colliders = new List<Collider>();
 			foreach (GameObject go in Engine.m_objects)
 			{
 				foreach (Component c in go.m_components)
 				{
 					Collider col = c as Collider;
 					if (col != null && col.live)
-						list.Add(col);
+						s_colliders.Add(col);
 				}
 			}
-			return list;
+			return s_colliders;
 		}
 
 		internal static void clear()
@@ -111,7 +122,11 @@ namespace UnityEngine
 			float best = float.MaxValue;
 			foreach (Collider c in colliders())
 			{
-				Vector3 o = c.local(origin - c.world_center), d = c.local(dir), h = c.half;
+				Vector3 h = c.half, v = c.world_center - origin;
+				float t = v.x * dir.x + v.y * dir.y + v.z * dir.z, r2 = h.x * h.x + h.y * h.y + h.z * h.z;
+				if (v.x * v.x + v.y * v.y + v.z * v.z - t * t > r2 || (t < 0 && t * t > r2))
+					continue;
+				Vector3 o = c.local(-v), d = c.local(dir);
 				float[] oo = { o.x, o.y, o.z }, dd = { d.x, d.y, d.z }, hh = { h.x, h.y, h.z };
 				float near = float.MinValue, far = float.MaxValue;
 				bool inside = true;
