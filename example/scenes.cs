@@ -230,8 +230,9 @@ public static class scenes
 		return go;
 	}
 
-	// One ring track serves every track name: the road runs clockwise between two walls, waypoint
-	// 01 just past the finish and the grid just before it.
+	// One ring track serves every track name: the road runs clockwise inside a solid outer wall,
+	// with an infield inside its inner edge (a marker the bikes' rays see but can drive through),
+	// waypoint 01 just past the finish and the grid just before it.
 	static void race()
 	{
 		int road = LayerMask.NameToLayer("road");
@@ -245,11 +246,11 @@ public static class scenes
 			GameObject inner = place("wall_in", bearing, m_radius - 10.5f, 0);
 			outer.layer = inner.layer = road;
 			box(outer, new Vector3(0, 3, 0), new Vector3(12, 6, 1), false);
-			box(inner, new Vector3(0, 3, 0), new Vector3(10, 6, 1), false);
+			box(inner, new Vector3(0, 3, 0), new Vector3(10, 6, 1), true);
 			renderer(place("way" + (i + 1).ToString("00"), 360f * i / m_way_num, m_radius, 0.8f));
 		}
 		float finish = -180f / m_way_num;
-		box(place("finish", finish, m_radius, 0), new Vector3(0, 1, 0), new Vector3(2, 2, 24), true).gameObject.AddComponent<end_trigger>();
+		box(place("finish", finish, (m_radius + 12) / 2, 0), new Vector3(0, 1, 0), new Vector3(2, 2, m_radius + 12), true).gameObject.AddComponent<end_trigger>();
 		for (int i = 0; i < 6; i++)
 		{
 			GameObject start = place("start" + i, finish - (4 + 8 * (i / 2)) * 180 / (Mathf.PI * m_radius), m_radius + (i % 2 == 0 ? -4 : 4), 0.8f);

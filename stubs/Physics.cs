@@ -57,18 +57,33 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		// Moves, unless the move would enter a solid box: then it stays and reports Sides.
+		// Moves, unless the move would enter a solid box: that box stops the part of the move
+		// that goes into it, the bike slides along it, and Sides is reported.
 		public CollisionFlags Move(Vector3 motion)
+		{
+			Collider wall = blocker(motion);
+			if (wall == null)
+			{
+				transform.position += motion;
+				return CollisionFlags.None;
+			}
+			Vector3 h = wall.half, n = wall.transform.rotation * (h.x < h.z ? new Vector3(1, 0, 0) : new Vector3(0, 0, 1));
+			Vector3 slide = motion - n * (motion.x * n.x + motion.y * n.y + motion.z * n.z);
+			if (blocker(slide) == null)
+				transform.position += slide;
+			return CollisionFlags.Sides;
+		}
+
+		Collider blocker(Vector3 motion)
 		{
 			Vector3 from = world_center;
 			foreach (Collider c in Physics.colliders())
 			{
 				if (!c.isTrigger && !(c is CharacterController) && c.gameObject != gameObject
 				    && c.touches(this, from + motion) && !c.touches(this, from))
-					return CollisionFlags.Sides;
+					return c;
 			}
-			transform.position += motion;
-			return CollisionFlags.None;
+			return null;
 		}
 	}
 
