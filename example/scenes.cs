@@ -48,6 +48,14 @@ public static class scenes
 		return b;
 	}
 
+	// A sprite whose art is a placeholder text.
+	static UISprite sprite(string name, GameObject parent, string text)
+	{
+		UISprite sprite = add<UISprite>(name, parent);
+		sprite.gameObject.AddComponent<UILabel>().text = text;
+		return sprite;
+	}
+
 	static Renderer renderer(GameObject go)
 	{
 		Renderer r = go.AddComponent<Renderer>();
@@ -196,11 +204,11 @@ public static class scenes
 		a.Xing_B = new UISprite[3];
 		for (int i = 0; i < 3; i++)
 		{
-			a.Xing_L[i] = add<UISprite>("xing_l_" + i, a.m_account_over);
-			a.Xing_B[i] = add<UISprite>("xing_b_" + i, a.m_account_over);
+			a.Xing_L[i] = sprite("xing_l_" + i, a.m_account_over, "lit star");
+			a.Xing_B[i] = sprite("xing_b_" + i, a.m_account_over, "dark star");
 		}
-		a.Win_true = add<UISprite>("win_true", a.m_account_over);
-		a.Win_false = add<UISprite>("win_false", a.m_account_over);
+		a.Win_true = sprite("win_true", a.m_account_over, "WIN");
+		a.Win_false = sprite("win_false", a.m_account_over, "LOSE");
 		a.m_account_list = add("account_list", go, false);
 		for (int k = 1; k <= 11; k++)
 		{
