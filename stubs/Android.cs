@@ -75,7 +75,6 @@ namespace com.joymeng.PaymentSdkV2
 
 		public static void onCreate(AndroidJavaObject activity)
 		{
-			s_handle = null;
 			Debug.Log("PaymentJoy.onCreate");
 		}
 

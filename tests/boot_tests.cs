@@ -12,7 +12,7 @@ public class boot_tests : game
 		Assert.Equal(7, app.m_t_moto.Count);
 		Assert.Equal(16, app.m_t_map.Count);
 		Assert.Equal(7, app.m_t_directer.Count);
-		Assert.Equal("100", app.m_commons["day_reward_0"]);
+		Assert.Equal("1500", app.m_commons["day_reward_0"]);
 		Assert.Equal(20, app.m_player_name.Count);
 		Assert.True(app.m_firstgame);
 		Assert.True(File.Exists(Path.Combine(Engine.DataPath, "savemoto518.dat")));

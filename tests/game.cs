@@ -21,6 +21,7 @@ public class game : IDisposable
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "moto_test_" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Engine.DataPath);
 		com.joymeng.PaymentSdkV2.PaymentJoy.m_more_game = true;
+		com.joymeng.PaymentSdkV2.PaymentJoy.m_music = true;
 		Engine.Platform = RuntimePlatform.Android;
 	}
 

@@ -18,9 +18,9 @@ public class login_tests : game
 		Assert.Equal(0.2f, alpha(1));
 		click("login", "award");
 		Assert.False(shown("reward_panel"));
-		Assert.Equal(100, app.m_gold);
+		Assert.Equal(1500, app.m_gold);
 		boot();
-		Assert.Equal(100, app.m_gold);
+		Assert.Equal(1500, app.m_gold);
 		Assert.False(shown("reward_panel"));
 	}
 
@@ -36,7 +36,7 @@ public class login_tests : game
 		Assert.Equal(1, alpha(1));
 		Assert.Equal(0.2f, alpha(0));
 		click("login", "award");
-		Assert.Equal(100 + 200, app.m_gold);
+		Assert.Equal(1500 + 500, app.m_gold);
 		login.instance.m_time = app.get_tick() - 49 * 3600;
 		login.instance.save();
 		boot();
