@@ -69,7 +69,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public WrapMode wrapMode;
 	}
 
@@ -91,7 +90,7 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			m_states[newName] = new AnimationState { name = newName };
+			m_states[newName] = new AnimationState();
 		}
 
 		public void CrossFade(string animation)

@@ -270,22 +270,17 @@ namespace UnityEngine
 			return found;
 		}
 
+		// Clones the whole hierarchy with its components, points references inside it at the
+		// clones, places it, then wakes it.
 		internal static GameObject clone(GameObject original, Vector3 position, Quaternion rotation)
-		{
-			GameObject go = clone(original);
-			go.transform.position = position;
-			go.transform.rotation = rotation;
-			return go;
-		}
-
-		// Clones the whole hierarchy with its components and points references inside it at the clones.
-		internal static GameObject clone(GameObject original)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			bool building = m_building;
 			m_building = true;
 			GameObject go = clone_tree(original, null, map);
 			go.name = original.name + "(Clone)";
+			go.transform.position = position;
+			go.transform.rotation = rotation;
 			foreach (Object o in map.Values)
 			{
 				for (Type t = o.GetType(); t != typeof(Component) && o is Component; t = t.BaseType)

@@ -50,13 +50,13 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Engine.clone((GameObject)original);
+			Transform t = ((GameObject)original).transform;
+			return Engine.clone((GameObject)original, t.localPosition, t.localRotation);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject go = (GameObject)original;
-			return Engine.clone(go, position, rotation);
+			return Engine.clone((GameObject)original, position, rotation);
 		}
 
 		public static void Destroy(Object obj)
@@ -86,10 +86,6 @@ namespace UnityEngine
 		Transform m_transform;
 
 		public int layer;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -226,7 +222,6 @@ namespace UnityEngine
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-		public int childCount { get { return m_children.Count; } }
 
 		// Setting the parent keeps the world position and rotation, as the engine does.
 		public Transform parent

@@ -52,7 +52,7 @@ namespace UnityEngine
 
 	public enum CollisionFlags
 	{
-		None = 0, Sides = 1, Above = 2, Below = 4
+		None, Sides
 	}
 
 	public class CharacterController : Collider
