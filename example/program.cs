@@ -22,49 +22,61 @@ public static class program
 		string line;
 		while (!Engine.Quitted && (line = Console.ReadLine()) != null)
 		{
-			string[] word = line.Trim().Split(' ', 2);
-			string rest = word.Length > 1 ? word[1] : "";
-			string[] part = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			switch (word[0])
+			try
 			{
-			case "":
-				break;
-			case "run":
-				Engine.Run(float.Parse(rest));
-				break;
-			case "click":
-				click(part[0], part[1], part.Length > 2 ? part[2] : part[0]);
-				break;
-			case "key":
-				Engine.Press((KeyCode)Enum.Parse(typeof(KeyCode), rest));
-				Engine.Run(2 * Engine.deltaTime);
-				break;
-			case "tilt":
-				Engine.Tilt(float.Parse(rest));
-				break;
-			case "drag":
-				drag(part[0], float.Parse(part[1]));
-				break;
-			case "type":
-				string[] typed = rest.Split(' ', 2);
-				GameObject.Find(typed[0]).GetComponent<UILabel>().text = typed.Length > 1 ? typed[1] : "";
-				break;
-			case "press":
-				Engine.PressButton(rest);
-				Engine.Run(2 * Engine.deltaTime);
-				break;
-			case "show":
-				Console.WriteLine("scene " + Engine.Scene);
-				foreach (string text in Engine.Labels())
-					Console.WriteLine("  " + text);
-				break;
-			case "quit":
-				Engine.Quitted = true;
-				break;
-			default:
-				Console.WriteLine(m_help);
-				break;
+				command(line);
 			}
+			catch (Exception e)
+			{
+				Console.WriteLine(e.GetType().Name + ": " + e.Message);
+			}
+		}
+	}
+
+	static void command(string line)
+	{
+		string[] word = line.Trim().Split(' ', 2);
+		string rest = word.Length > 1 ? word[1] : "";
+		string[] part = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		switch (word[0])
+		{
+		case "":
+			break;
+		case "run":
+			Engine.Run(float.Parse(rest));
+			break;
+		case "click":
+			click(part[0], part[1], part.Length > 2 ? part[2] : part[0]);
+			break;
+		case "key":
+			Engine.Press((KeyCode)Enum.Parse(typeof(KeyCode), rest));
+			Engine.Run(2 * Engine.deltaTime);
+			break;
+		case "tilt":
+			Engine.Tilt(float.Parse(rest));
+			break;
+		case "drag":
+			drag(part[0], float.Parse(part[1]));
+			break;
+		case "type":
+			string[] typed = rest.Split(' ', 2);
+			GameObject.Find(typed[0]).GetComponent<UILabel>().text = typed.Length > 1 ? typed[1] : "";
+			break;
+		case "press":
+			Engine.PressButton(rest);
+			Engine.Run(2 * Engine.deltaTime);
+			break;
+		case "show":
+			Console.WriteLine("scene " + Engine.Scene);
+			foreach (string text in Engine.Labels())
+				Console.WriteLine("  " + text);
+			break;
+		case "quit":
+			Engine.Quitted = true;
+			break;
+		default:
+			Console.WriteLine(m_help);
+			break;
 		}
 	}
 

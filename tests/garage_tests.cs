@@ -36,8 +36,9 @@ public class garage_tests : game
 		Engine.Run(1);
 		float after = find<UISprite>("speed").fillAmount;
 		Assert.True(after > before && after <= 62 / 100f);
-		// a drag turns the model
+		// the model spins 10 degrees a second, and a drag turns it
 		float yaw = GameObject.Find("moto_model").transform.localEulerAngles.y;
+		Assert.InRange(yaw, 349.5f, 350.5f);
 		Engine.Touch(new Vector2(30, 0));
 		Engine.Frame();
 		Assert.InRange(Mathf.Repeat(yaw - GameObject.Find("moto_model").transform.localEulerAngles.y, 360), 29.9f, 30.5f);
