@@ -8,8 +8,8 @@ using System.Collections.Generic;
 /// </summary>
 public static class scenes
 {
-	public const int m_way_num = 96;
-	public const float m_radius = 150;
+	const int m_way_num = 96;
+	const float m_radius = 150;
 
 	public static void register()
 	{
@@ -224,7 +224,7 @@ public static class scenes
 	}
 
 	// A point on the ring at this bearing (degrees clockwise from +z) and radius.
-	public static Vector3 ring(float bearing, float radius, float y)
+	static Vector3 ring(float bearing, float radius, float y)
 	{
 		float b = bearing * Mathf.PI / 180;
 		return new Vector3(radius * Mathf.Sin(b), y, radius * Mathf.Cos(b));
@@ -312,6 +312,7 @@ public static class scenes
 		a.m_release_missile = add("release_missile", hud, false);
 		a.m_last = add("last_lap", hud, false);
 		a.m_last.AddComponent<san>();
+		a.m_last.AddComponent<UILabel>().text = "LAST LAP";
 		a.m_camera_speedline = add("speedline", hud, false);
 		a.pause_panel = add<UIPanel>("pause_panel", go, false);
 		a.m_back_panel = add<UIPanel>("back_panel", go);

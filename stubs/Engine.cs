@@ -66,8 +66,11 @@ namespace UnityEngine
 		// Starts the game afresh on the named scene.
 		public static void Start(string scene)
 		{
-			m_objects.Clear();
+			foreach (GameObject go in m_objects.ToArray())
+				destroy_now(go);
 			m_destroys.Clear();
+			m_level = null;
+			s_pressed = null;
 			Log.Clear();
 			Input.clear();
 			Quitted = false;
@@ -338,7 +341,7 @@ namespace UnityEngine
 			{
 				UILabel label = go.GetComponent<UILabel>();
 				if (label != null && label.enabled && go.activeInHierarchy && label.text != "")
-					texts.Add(go.name + ": " + label.text);
+					texts.Add((go.transform.parent == null ? "" : go.transform.parent.name + "/") + go.name + ": " + label.text);
 			}
 			texts.AddRange(Gui);
 			return texts;
