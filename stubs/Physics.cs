@@ -57,21 +57,13 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		// Moves, unless the move would enter a solid box: that box stops the part of the move
-		// that goes into it, the bike slides along it, and Sides is reported.
+		// Moves, unless the move would enter a solid box: then it stays and reports Sides.
 		public CollisionFlags Move(Vector3 motion)
 		{
-			Collider wall = blocker(motion);
-			if (wall == null)
-			{
-				transform.position += motion;
-				return CollisionFlags.None;
-			}
-			Vector3 h = wall.half, n = wall.transform.rotation * (h.x < h.z ? new Vector3(1, 0, 0) : new Vector3(0, 0, 1));
-			Vector3 slide = motion - n * (motion.x * n.x + motion.y * n.y + motion.z * n.z);
-			if (blocker(slide) == null)
-				transform.position += slide;
-			return CollisionFlags.Sides;
+			if (blocker(motion) != null)
+				return CollisionFlags.Sides;
+			transform.position += motion;
+			return CollisionFlags.None;
 		}
 
 		Collider blocker(Vector3 motion)
