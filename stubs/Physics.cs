@@ -60,22 +60,15 @@ namespace UnityEngine
 		// Moves, unless the move would enter a solid box: then it stays and reports Sides.
 		public CollisionFlags Move(Vector3 motion)
 		{
-			if (blocker(motion) != null)
-				return CollisionFlags.Sides;
-			transform.position += motion;
-			return CollisionFlags.None;
-		}
-
-		Collider blocker(Vector3 motion)
-		{
 			Vector3 from = world_center;
 			foreach (Collider c in Physics.colliders())
 			{
 				if (!c.isTrigger && !(c is CharacterController) && c.gameObject != gameObject
 				    && c.touches(this, from + motion) && !c.touches(this, from))
-					return c;
+					return CollisionFlags.Sides;
 			}
-			return null;
+			transform.position += motion;
+			return CollisionFlags.None;
 		}
 	}
 
