@@ -170,6 +170,9 @@ public class race_tests : game
 		race();
 		go();
 		Engine.Run(2);
+		// the computer bikes go back to the grid, far behind the player, so none runs onto the fresh mine
+		for (int i = 1; i < 6; i++)
+			bike(i).transform.position = GameObject.Find("start" + i).transform.position;
 		race_click("use_bomb");
 		Assert.Equal(2, app.m_item_0);
 		Assert.Equal("2", stock(track.m_use_bomb));
