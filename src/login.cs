@@ -22,8 +22,8 @@ public class login : MonoBehaviour {
 	public GameObject m_aboutButton;
 
 	/// <summary>
-	/// 1000 exceeds any day of the month, so on a fresh file only the 48-hour check opens the
-	/// panel.
+	/// 1000 is no day of the month, so a fresh file counts as a new day, and its m_time 0 also
+	/// resets the streak.
 	/// </summary>
 	public int m_day = 1000;
 	public long m_time;
@@ -87,8 +87,8 @@ public class login : MonoBehaviour {
 		if(m_reward > 6)
 			return ;
 		
-		// Compares day-of-month numbers only, not full dates.
-		if(m_day < System.DateTime.Now.Day)
+		// Any other day-of-month number is a new day, the first of a month included.
+		if(m_day != System.DateTime.Now.Day)
 			m_reward_panel.SetActive(true);
 		
 		// GameObject.Find sees only active objects, so day_0 to day_6 are styled only while the

@@ -37,6 +37,13 @@ public class login_tests : game
 		Assert.Equal(0.2f, alpha(0));
 		click("login", "award");
 		Assert.Equal(1500 + 500, app.m_gold);
+		// a day number above today's, as when the month has turned since the claim
+		login.instance.m_day = DateTime.Now.Day + 1;
+		login.instance.m_time = app.get_tick() - 86400;
+		login.instance.save();
+		boot();
+		Assert.True(shown("reward_panel"));
+		Assert.Equal(1, alpha(2));
 		login.instance.m_time = app.get_tick() - 49 * 3600;
 		login.instance.save();
 		boot();
