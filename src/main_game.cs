@@ -563,16 +563,16 @@ public class main_game :  MonoBehaviour  {
 		if (sys.app.m_mass < 10 && sys.app.m_time < sys.app.get_tick())
 		{
 			long pos = (get_tick() - m_time) / (300) ;
-			// Example: 700 s elapsed adds 2 points and sets m_time to now + 100, the leftover.
+			// Example: 700 s elapsed adds 3 points and sets m_time to now + 200, what is left of 300.
 			if((int)pos > 0){
 				
 				
-				m_mass += (int)pos ;
+				m_mass += (int)pos + 1 ;
 				
 				if((get_tick() - m_time) % 300 == 0){
 					m_time = sys.app.get_tick() + 300 ;
 				}else{
-					m_time = get_tick() + (get_tick() - m_time) % 300 ;
+					m_time = get_tick() + 300 - (get_tick() - m_time) % 300 ;
 				}
 				
 				

@@ -121,13 +121,13 @@ public class login_tests : game
 		app.m_mass = 5;
 		app.m_time = app.get_tick() - 700;
 		Engine.Frame();
-		Assert.Equal(7, app.m_mass);
-		Assert.InRange(app.m_time - app.get_tick(), 99, 100);
+		Assert.Equal(8, app.m_mass);
+		Assert.InRange(app.m_time - app.get_tick(), 199, 200);
 		// under 300 s past the mark: one point, and the mark moves 300 s on
 		long mark = app.get_tick() - 10;
 		app.m_time = mark;
 		Engine.Frame();
-		Assert.Equal(8, app.m_mass);
+		Assert.Equal(9, app.m_mass);
 		Assert.Equal(mark + 300, app.m_time);
 		app.m_time = app.get_tick() - 3000;
 		Engine.Frame();
