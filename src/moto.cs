@@ -547,16 +547,16 @@ public class moto : MonoBehaviour {
               
                 if (m_dir == 1)
                 {
-                    // Buttons ramp the turn rate at 160 per second until its size reaches m_max.
-                    // With no button held, it decays back toward 0 at the same rate and snaps to 0
-                    // inside one step.
-                    if (Mathf.Abs(m_rotateSpeed) < m_max) {
+                    // Buttons ramp the turn rate at 160 per second toward their side until it
+                    // reaches m_max there. With no button held, it decays back toward 0 at the
+                    // same rate and snaps to 0 inside one step.
+                    if (m_rotateSpeed < m_max) {
                         m_rotateSpeed += speed; 
                     }
                 }
                 else if (m_dir == 2)
                 {
-                    if (Mathf.Abs(m_rotateSpeed) < m_max)
+                    if (m_rotateSpeed > -m_max)
                     {
                         m_rotateSpeed -= speed; 
                     }

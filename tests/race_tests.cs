@@ -148,8 +148,8 @@ public class race_tests : game
 		Assert.True(shown("left") && shown("right"));
 		go();
 		race_click("controller_left");
-		Engine.Run(0.5f);
-		Assert.True(bike(0).m_rotateSpeed > 50);
+		Engine.Run(1);
+		Assert.True(bike(0).m_rotateSpeed >= bike(0).m_max);
 		race_click("controller_right");
 		Engine.Run(1);
 		Assert.True(bike(0).m_rotateSpeed < -50);
