@@ -5,10 +5,9 @@ public class TextureOffset : MonoBehaviour {
 	int[] _road_offset=new int[3]{-4,0,4};
 
 	/// <summary>
-	/// Static, so every instance shares this value and each instance's Update subtracts from it
-	/// every frame.
+	/// Each instance scrolls its own texture by this value, one unit a second.
 	/// </summary>
-	static float offsetx = 0;//紋理移動量
+	float offsetx = 0;//紋理移動量
 
 	void Start()
 	{

@@ -212,13 +212,13 @@ public class moto_show : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each upgrade costs a flat price per bike index, whatever the current level. The check uses
-	/// '&gt;', so a bike can still be upgraded at m_MaxLevel and end at m_MaxLevel + 1.
+	/// Each upgrade costs a flat price per bike index, whatever the current level. A bike at
+	/// m_MaxLevel is not upgraded.
 	/// </summary>
 	void uplevel_one()
 	{
 		Debug.Log(" Level   :    "+ sys.app.m_moto[sys.app.m_select_moto]);
-		if((int)sys.app.m_moto[sys.app.m_select_moto] > m_MaxLevel)
+		if((int)sys.app.m_moto[sys.app.m_select_moto] >= m_MaxLevel)
 		{
 			return;
 		}
@@ -316,7 +316,7 @@ public class moto_show : MonoBehaviour
 			break;
 		}
 		
-		if((int)sys.app.m_moto[sys.app.m_select_moto] > m_MaxLevel)
+		if((int)sys.app.m_moto[sys.app.m_select_moto] >= m_MaxLevel)
 		{
 			m_UpLevel_Coin.text = "Max";
 			return;
