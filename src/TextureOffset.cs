@@ -23,7 +23,6 @@ public class TextureOffset : MonoBehaviour {
 	void Update () {
 
 		offsetx -= Time.deltaTime;
-		Vector2 offset = new Vector2(offsetx, 0);
 		renderer.material.SetTextureOffset ("_MainTex", new Vector2 (offsetx, 0));
 	}
 }

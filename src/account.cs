@@ -25,7 +25,6 @@ public class account : MonoBehaviour {
 		if(top_score == 0 || sys.app.m_now_score<top_score)
 		{
 			sys.app.m_top_score[sys.app.m_select_map] = sys.app.m_now_score;
-			System.String strParam = "com.quabeza.com.map"+sys.app.m_select_map;
 		}
 		
 		// Stars are 4 minus the ranking, so first gives 3 and third gives 1. The stored count only
@@ -79,9 +78,9 @@ public class account : MonoBehaviour {
 			Win_false.gameObject.SetActive(false);
 			
 			//通關後開放下一張地圖
-			int nCount = (int)sys.app.m_select_map + 1;
+			int nCount = sys.app.m_select_map + 1;
 			// The next map is unlocked and selected only when it exists and is still locked (0).
-			if(nCount < (int)sys.app.m_autodrome.Count){
+			if(nCount < sys.app.m_autodrome.Count){
 				if((int)sys.app.m_autodrome[nCount] == 0){
 					sys.app.m_autodrome[nCount] = 1;
 					sys.app.m_select_map = nCount;
@@ -127,7 +126,6 @@ public class account : MonoBehaviour {
 				XmlNodeList rankingNodes = root.SelectNodes("ranking");
 				XmlElement pElem = (XmlElement)rankingNodes[k - 1];
 				
-				s_moto ES = new s_moto();
 				L1.GetComponent<UILabel>().text = pElem.GetAttribute("id");
 				L2.GetComponent<UILabel>().text = pElem.GetAttribute("name");
 				L3.GetComponent<UILabel>().text = pElem.GetAttribute("score");
@@ -158,7 +156,6 @@ public class account : MonoBehaviour {
 
   void Update()
   {
-    float F = Input.acceleration.x;
   } // end Update
 
 }//end class

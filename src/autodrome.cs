@@ -1304,7 +1304,7 @@ public class autodrome : MonoBehaviour {
                 // 1st gets 900, 2nd 450, 3rd 300; 4th and below get 0. Online, places 1 to 3 use
                 // net_reward_<tier>_<place> from m_commons instead. m_ranking comes from the
                 // previous frame; if it is still 0 the division gives infinity.
-                float t_game_gold = (float)t_map.m_reward / (float)m_ranking;
+                float t_game_gold = (float)t_map.m_reward / m_ranking;
                 if (m_ranking > 3)
                 {
                     t_game_gold = 0;

@@ -263,7 +263,6 @@ public class main_game :  MonoBehaviour  {
 		
 		// 读取摩托车模板
 		XmlDocument _xmldoc = new XmlDocument();
-				TextAsset ta = Resources.Load("ranking") as TextAsset;  //姓名文本
 		
 		
 		// Every numeric attribute must be present and numeric, or Parse throws.
@@ -376,7 +375,6 @@ public class main_game :  MonoBehaviour  {
 		// The read order must match save() exactly. An empty file instead marks a first game and
 		// writes the defaults.
 		FileStream fs = new FileStream(Application.persistentDataPath + "//savemoto518.dat", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-		BinaryWriter write = new BinaryWriter(fs);
 		BinaryReader read = new BinaryReader(fs);
 		if (fs.Length == 0)
 		{
@@ -476,7 +474,6 @@ public class main_game :  MonoBehaviour  {
 		// The field order must match load(); changing it misreads existing saves.
 		FileStream fs = new FileStream(Application.persistentDataPath + "//savemoto518.dat", FileMode.OpenOrCreate, FileAccess.ReadWrite);
 		BinaryWriter write = new BinaryWriter(fs);
-		BinaryReader read = new BinaryReader(fs);
 		write.Write(m_select_moto);
 		write.Write(m_select_dir);
 		write.Write(m_select_map);

@@ -480,12 +480,6 @@ public class moto : MonoBehaviour {
             m_audio_moto_1.Play();
         }
 
-        //缓冲
-        Vector3 f = new Vector3();
-        //目标方向
-        f = m_target_pos - transform.position;
-        f.y = 0;//y方向不做处理
-
         //计算角度
         float angle = (float)PointToAngle(transform.position, m_target_pos, 1);
         angle = -angle / 3.14f * 180 + 90;
@@ -530,7 +524,6 @@ public class moto : MonoBehaviour {
         //矫正点位置
         update_target_pos();
 
-        bool auto = m_auto;
         //玩家操控状态
         if (m_auto == false)
         {
@@ -603,7 +596,7 @@ public class moto : MonoBehaviour {
         }
 
         //修正角度
-        if (auto == true)
+        if (m_auto == true)
         {
             //修正角度
             if (ang < -180)
@@ -707,7 +700,7 @@ public class moto : MonoBehaviour {
 
         //车辆碰撞更改方向
         for (int i = 0; i < autodrome.GetInstance().m_motos.Count;i++ ) {
-            GameObject moto = autodrome.GetInstance().m_motos[i] as GameObject;
+            GameObject moto = autodrome.GetInstance().m_motos[i];
             // Bikes are matched by m_player_id, so each bike needs a unique id or it will ignore,
             // or be ignored by, the others.
             if (moto.GetComponent<moto>().m_player_id != m_player_id) {
@@ -752,7 +745,7 @@ public class moto : MonoBehaviour {
                 // The camera pulls back at 5 units per second while below the remaining boost
                 // time. After the boost it returns at 1 unit per second, and the field of view
                 // widens by 10 per unit.
-                m_add_cam_z = m_add_cam_z += Time.deltaTime * 5;
+                m_add_cam_z += Time.deltaTime * 5;
             }
         }else{
             //镜头回位

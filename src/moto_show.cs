@@ -286,8 +286,6 @@ public class moto_show : MonoBehaviour
 	/// </summary>
 	void show_uplevel()
 	{
-		s_moto t_moto = sys.app.m_t_moto[sys.app.m_select_moto] as s_moto;
-		
 		int coin = 1;
 		switch(sys.app.m_select_moto)
 		{
@@ -369,7 +367,7 @@ public class moto_show : MonoBehaviour
 			if(sys.app.m_gold >= t_moto.m_gold && t_moto.m_rmb == 0)
 			{
 				sys.app.m_gold -= t_moto.m_gold;
-				sys.app.m_moto[sys.app.m_select_moto] = (int)1;
+				sys.app.m_moto[sys.app.m_select_moto] = 1;
 				sys.app.save();
 				
 				m_moto_id = 0;
@@ -413,7 +411,7 @@ public class moto_show : MonoBehaviour
 			if(sys.app.m_gold >= t_directer.m_gold && t_directer.m_rmb == 0)
 			{
 				sys.app.m_gold -= t_directer.m_gold;
-				sys.app.m_dir[sys.app.m_select_dir] = (int)1;
+				sys.app.m_dir[sys.app.m_select_dir] = 1;
 				sys.app.save();
 				
 				m_dir_id = 0;
@@ -748,7 +746,7 @@ public class moto_show : MonoBehaviour
 			else if(moto.m_gold > 0)
 			{
 				m_coinSprite.SetActive(true );
-				m_moto_gold.text = moto.m_gold.ToString()+"";
+				m_moto_gold.text = moto.m_gold.ToString();
 			}
 			else
 				m_moto_gold.text = "Gather together all the other cars, \nwill automatically unlock";
@@ -766,9 +764,9 @@ public class moto_show : MonoBehaviour
 				m_moto_gold.gameObject.SetActive(false);
 			}
 			
-			m_moto_speed = (float)moto.m_speed;
-			m_moto_controllability = (float)moto.m_controllability;
-			m_moto_force = (float)moto.m_farce;
+			m_moto_speed = moto.m_speed;
+			m_moto_controllability = moto.m_controllability;
+			m_moto_force = moto.m_farce;
 			
 			m_speed.fillAmount = 0;
 			m_force.fillAmount = 0;
@@ -827,7 +825,7 @@ public class moto_show : MonoBehaviour
 			else if(dir.m_gold > 0)
 			{
 				m_coinSprite.SetActive(true );
-				m_dir_gold.text = dir.m_gold.ToString()+"";
+				m_dir_gold.text = dir.m_gold.ToString();
 			}
 			else
 				m_dir_gold.text = "Gather together other drivers \nwill automatically unlock";
@@ -966,7 +964,7 @@ public class moto_show : MonoBehaviour
 			{
 				m_text_label.gameObject.SetActive(true);
 			}
-			m_text_label.text = sys.app.get_time_text((int)-time).ToString();
+			m_text_label.text = sys.app.get_time_text((int)-time);
 		}
 		
 		if(m_mass == sys.app.m_mass)
@@ -1134,7 +1132,6 @@ public class moto_show : MonoBehaviour
 		float scale_force =  (m_moto_force + m_moto_force * 0.05f * 2 ) / m_max_force;
 		float scale_control =  (m_moto_controllability + m_moto_controllability * 0.05f * 2 ) / m_max_controllability;
 		
-		float temp = 0;
 		//摩托车属性显示的背景
 		if(m_speedBg.fillAmount != scale_speed)
 		{
@@ -1155,12 +1152,10 @@ public class moto_show : MonoBehaviour
 		scale_speed =  (m_moto_speed + m_moto_speed * 0.05f * level) / m_max_speed;
 		scale_force =  (m_moto_force + m_moto_force * 0.05f * level) / m_max_force;
 		scale_control =  (m_moto_controllability + m_moto_controllability * 0.05f * level) / m_max_controllability;
-		temp = 0;
 		// The speed bar only moves upward. It drops only when update_moto resets it to 0.
 		if(m_speed.fillAmount < scale_speed)
 		{
-			temp = (scale_speed - m_speed.fillAmount) * Time.deltaTime * 5;
-			m_speed.fillAmount += temp;
+			m_speed.fillAmount += (scale_speed - m_speed.fillAmount) * Time.deltaTime * 5;
 			m_moto_speed_show += (m_moto_speed + m_moto_speed * 0.05f * level - m_moto_speed_show) * Time.deltaTime * 5;
 		}
 		if(m_force.fillAmount != scale_force)
