@@ -8,8 +8,8 @@ public class account : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		// -1 equals SleepTimeout.NeverSleep, so the screen never dims while this screen is open.
-		Screen.sleepTimeout = -1;
+		// The screen never dims while this screen is open.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 						
 		sys.app.play_mus ("");
 		

@@ -192,8 +192,7 @@ public class main_game :  MonoBehaviour  {
 	
 	public long get_tick()
 	{
-		// DateTime ticks are 100 ns, so this gives whole seconds.
-		return System.DateTime.Now.Ticks / (1000 * 10000); 
+		return System.DateTime.Now.Ticks / TimeSpan.TicksPerSecond; 
 	}
 	
 	
@@ -413,7 +412,7 @@ public class main_game :  MonoBehaviour  {
 				m_top_star[i] = read.ReadInt32();
 			}
 			
-			for (int i = 0; i < m_direct_num; i++)
+			for (int i = 0; i < m_moto_num; i++)
 			{
 				m_moto[i] = read.ReadInt32();
 			}

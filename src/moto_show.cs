@@ -163,7 +163,7 @@ public class moto_show : MonoBehaviour
 		
 		// Sixteen map cards, map_0 to map_15. update_map indexes m_top_star and m_autodrome by the
 		// same positions.
-		for(int i = 0;i<16;i++)
+		for(int i = 0;i<sys.app.m_autodrome_num;i++)
 		{
 			GameObject temp = GameObject.Find("map_" + i.ToString());
 			m_maps.Add(temp);
@@ -707,7 +707,7 @@ public class moto_show : MonoBehaviour
 		}
 		if((int)sys.app.m_moto[sys.app.m_select_moto] == 0)//选中摩托车没解锁的话
 		{
-			for (int i = 0;i<sys.app.m_dir.Count;i++)
+			for (int i = 0;i<sys.app.m_moto.Count;i++)
 			{
 				if ((int)sys.app.m_moto[i] > 0)//遍历摩托是否有解锁
 				{
