@@ -105,30 +105,30 @@ public class account : MonoBehaviour {
 		// elements.
 		for (int k = 1; k <= 11; k++) // 1 ~ 10, 11 = self
 		{
-			GameObject L = GameObject.Find("list_" + k);				
-			Transform L1 = L.transform.FindChild("no");
-			Transform L2 = L.transform.FindChild("name");
-			Transform L3 = L.transform.FindChild("sorce");
+			GameObject row = GameObject.Find("list_" + k);				
+			Transform no_label = row.transform.FindChild("no");
+			Transform name_label = row.transform.FindChild("name");
+			Transform score_label = row.transform.FindChild("sorce");
 			if (k == 11)
 			{
-				L1.GetComponent<UILabel>().text = string.Empty + sys.app.m_self_ranking;
-				L2.GetComponent<UILabel>().text = sys.app.m_player_id;
-				L3.GetComponent<UILabel>().text = string.Empty + sys.app.m_score;
+				no_label.GetComponent<UILabel>().text = string.Empty + sys.app.m_self_ranking;
+				name_label.GetComponent<UILabel>().text = sys.app.m_player_id;
+				score_label.GetComponent<UILabel>().text = string.Empty + sys.app.m_score;
 			}
 			else
 			{
-				XmlDocument xmlDOc = new XmlDocument();
+				XmlDocument xmlDoc = new XmlDocument();
 				TextAsset textasset = (TextAsset)Resources.Load("ranking");
 				
-				xmlDOc.LoadXml(textasset.text);
-				XmlElement root = xmlDOc.DocumentElement;
+				xmlDoc.LoadXml(textasset.text);
+				XmlElement root = xmlDoc.DocumentElement;
 				
 				XmlNodeList rankingNodes = root.SelectNodes("ranking");
 				XmlElement pElem = (XmlElement)rankingNodes[k - 1];
 				
-				L1.GetComponent<UILabel>().text = pElem.GetAttribute("id");
-				L2.GetComponent<UILabel>().text = pElem.GetAttribute("name");
-				L3.GetComponent<UILabel>().text = pElem.GetAttribute("score");
+				no_label.GetComponent<UILabel>().text = pElem.GetAttribute("id");
+				name_label.GetComponent<UILabel>().text = pElem.GetAttribute("name");
+				score_label.GetComponent<UILabel>().text = pElem.GetAttribute("score");
 			} // end if
 		} // end for
 	}//end ranking_list

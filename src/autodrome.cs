@@ -477,13 +477,13 @@ public class autodrome : MonoBehaviour {
         {
             // Spawn points are named m_swa plus 0, 1, 2, ... with no padding. The loop spawns one
             // bike per point and ends at the first missing name.
-            GameObject moto = GameObject.Find(t_map.m_swa + i);
+            GameObject spawn = GameObject.Find(t_map.m_swa + i);
             // Online, the spawn point is drawn from the shuffled slot list instead of i, until all
             // six slots are used.
             if ((sys.app.m_network > 0) && (points_order_list.Count > 0))
             {
                 int rndp = UnityEngine.Random.Range(0, points_order_list.Count);
-                moto = GameObject.Find(t_map.m_swa + (int)points_order_list[rndp]);
+                spawn = GameObject.Find(t_map.m_swa + (int)points_order_list[rndp]);
                 points_order_list.RemoveAt(rndp);
             }
             int t_game_moto = 0;
@@ -517,25 +517,25 @@ public class autodrome : MonoBehaviour {
                 // The player marker is placed from world x and z divided by m_minmap_size; the
                 // same mapping is used for every dot below.
                 Transform player_ui = m_map_panel.transform.FindChild("qizi");
-                player_ui.transform.localPosition = new Vector3(moto.transform.position.x / m_minmap_size,
-                                                        moto.transform.position.z / m_minmap_size, 0);
+                player_ui.transform.localPosition = new Vector3(spawn.transform.position.x / m_minmap_size,
+                                                        spawn.transform.position.z / m_minmap_size, 0);
             }
             print(t_game_moto);
             s_moto t_moto = sys.app.m_t_moto[t_game_moto] as s_moto;
-            GameObject temp = Resources.Load("moto/moto_out") as GameObject;
+            GameObject prefab = Resources.Load("moto/moto_out") as GameObject;
             // The end-of-spawn check comes after the Find, so a missing spawn point ends the loop
             // here. Online, slot picking stops once six slots are used, so the seventh lookup
             // reaches this break.
-            if (moto == null)
+            if (spawn == null)
             {
                 Debug.Log("摩托创建" + i);
                 break;
             }
             // The spawn marker is hidden and the bike is created at its position.
-            moto.renderer.enabled = false;
-            GameObject set_moto = Instantiate(temp,
-                                         moto.transform.position,
-                                        moto.transform.localRotation) as GameObject;
+            spawn.renderer.enabled = false;
+            GameObject set_moto = Instantiate(prefab,
+                                         spawn.transform.position,
+                                        spawn.transform.localRotation) as GameObject;
             m_motos.Add(set_moto);
             set_moto.name = "player" + i;
             set_moto.GetComponent<moto>().restart_moto();
@@ -554,7 +554,7 @@ public class autodrome : MonoBehaviour {
                     set_moto.GetComponent<moto>().m_max_speed = t_moto.m_speed + (t_moto.m_speed * 0.08f * (moto_level - 1));
                 }
                 set_moto.GetComponent<moto>().m_controllability = t_moto.m_controllability + (t_moto.m_controllability * 0.05f * moto_level);
-                set_moto.GetComponent<moto>().m_force = t_moto.m_farce + (t_moto.m_farce * 0.05f * moto_level);
+                set_moto.GetComponent<moto>().m_force = t_moto.m_force + (t_moto.m_force * 0.05f * moto_level);
                 set_moto.GetComponent<moto>().m_camera = m_cam;
                 set_moto.GetComponent<moto>().set_moto(t_moto.m_name);
                 set_moto.GetComponent<moto>().set_directer(sys.app.m_select_dir, t_moto.m_anim);
@@ -581,7 +581,7 @@ public class autodrome : MonoBehaviour {
                 print("_par"+t_par);
                 set_moto.GetComponent<moto>().m_controllability = t_moto.m_controllability * t_par;
                 set_moto.GetComponent<moto>().m_max_speed = t_moto.m_speed * t_par;
-                set_moto.GetComponent<moto>().m_force = t_moto.m_farce * t_par;
+                set_moto.GetComponent<moto>().m_force = t_moto.m_force * t_par;
             }
             else
             {
@@ -612,7 +612,7 @@ public class autodrome : MonoBehaviour {
                 }
                 set_moto.GetComponent<moto>().m_max_speed = t_moto.m_speed * t_par;
                 set_moto.GetComponent<moto>().m_controllability = t_moto.m_controllability * t_par;
-                set_moto.GetComponent<moto>().m_force = t_moto.m_farce * t_par;
+                set_moto.GetComponent<moto>().m_force = t_moto.m_force * t_par;
                 set_moto.GetComponent<moto>().set_moto(t_moto.m_name);
                 set_moto.GetComponent<moto>().set_directer(tol, t_moto.m_anim);
                 if (i > 0)
@@ -621,8 +621,8 @@ public class autodrome : MonoBehaviour {
                     // hold an entry at each rival index.
                     GameObject player_name = Resources.Load("ui/player_name") as GameObject;
                     GameObject out_player_name =  Instantiate(player_name,
-                                         moto.transform.position,
-                                        moto.transform.localRotation) as GameObject;
+                                         spawn.transform.position,
+                                        spawn.transform.localRotation) as GameObject;
                     out_player_name.GetComponent<player_name>().m_moto = set_moto;
                     out_player_name.GetComponent<player_name>().m_Camera = m_cam;
                     out_player_name.GetComponent<player_name>().m_name= (string)sys.app.m_temp_player_name[i];
@@ -965,41 +965,41 @@ public class autodrome : MonoBehaviour {
             // three in six.
             int rdit = UnityEngine.Random.Range(1, 7);
             Debug.Log("道具创建" + rd);
-            GameObject tet = null;
+            GameObject item_prefab = null;
             // The waypoint's rotation is reset, though the offsets below are added in world space.
             p.transform.localEulerAngles = new Vector3(0, 0, 0);
             if (rdit == 1)
             {
-                tet = Resources.Load("unit/item_missile") as GameObject;
+                item_prefab = Resources.Load("unit/item_missile") as GameObject;
             }
             else if (rdit == 2)
             {
-                tet = Resources.Load("unit/item_boom") as GameObject;
+                item_prefab = Resources.Load("unit/item_boom") as GameObject;
             }
             else if (rdit == 3)
             {
-                tet = Resources.Load("unit/item_speedup") as GameObject;
+                item_prefab = Resources.Load("unit/item_speedup") as GameObject;
             }
             else if (rdit > 3)
             {
-                tet = Resources.Load("unit/item_wenhao") as GameObject;
+                item_prefab = Resources.Load("unit/item_wenhao") as GameObject;
             }
             // Five copies spread diagonally, 2.5 units apart, from (-5,-5) to (5,5) around the
             // waypoint.
             Vector3 pos0 = new Vector3(-5, 0, -5);
-            add_item(pos0, tet, p);
+            add_item(pos0, item_prefab, p);
             Debug.Log("道具创建" + rdit);
             Vector3 pos1 = new Vector3(-2.5f, 0, -2.5f);
-            add_item(pos1, tet, p);
+            add_item(pos1, item_prefab, p);
             Debug.Log("道具创建" + rdit);
             Vector3 pos2 = new Vector3(0, 0, 0);
-            add_item(pos2, tet, p);
+            add_item(pos2, item_prefab, p);
             Debug.Log("道具创建" + rdit);
             Vector3 pos3 = new Vector3(2.5f, 0, 2.5f);
-            add_item(pos3, tet, p);
+            add_item(pos3, item_prefab, p);
             Debug.Log("道具创建" + rdit);
             Vector3 pos4 = new Vector3(5, 0, 5);
-            add_item(pos4, tet, p);
+            add_item(pos4, item_prefab, p);
             Debug.Log("道具创建" + rdit);
             t_temp.Remove(p);
         }
@@ -1130,9 +1130,9 @@ public class autodrome : MonoBehaviour {
             {
                 t_motogo.GetComponent<moto>().m_auto = false;
             }
-            GameObject moto = GameObject.Find(t_map.m_swa + i);
-            t_motogo.transform.position = moto.transform.position;
-            t_motogo.transform.localRotation = moto.transform.localRotation;
+            GameObject spawn = GameObject.Find(t_map.m_swa + i);
+            t_motogo.transform.position = spawn.transform.position;
+            t_motogo.transform.localRotation = spawn.transform.localRotation;
             t_motogo.GetComponent<moto>().restart_moto();
             Debug.Log("restart " + i);
         }
@@ -1291,13 +1291,13 @@ public class autodrome : MonoBehaviour {
         {
             int i_ranking = 1;
             Vector3 r_pos = new Vector3();
-            GameObject temp = m_motos[0];
+            GameObject player = m_motos[0];
             // m_arrive counts completed laps; 2 means the two-lap race is over. The player's bike
             // is handed to the AI and the 2-second end sequence starts. m_arrive stays at 2, so
             // this block runs again every frame until the scene loads.
-            if (temp.GetComponent<moto>().m_arrive >= 2)
+            if (player.GetComponent<moto>().m_arrive >= 2)
             {
-                temp.GetComponent<moto>().m_auto = true;
+                player.GetComponent<moto>().m_auto = true;
                 m_end_time = 2;
                 s_map t_map = sys.app.m_t_map[sys.app.m_select_map] as s_map;
                 // The offline reward is the map reward divided by the finishing place: with 900,
@@ -1333,22 +1333,22 @@ public class autodrome : MonoBehaviour {
             // target. Ties on distance count the player as ahead.
             for (int i = 1; i < m_motos.Count; i++)
             {
-                GameObject temp0 = m_motos[i];
-                if (temp0.GetComponent<moto>().m_count > temp.GetComponent<moto>().m_count)
+                GameObject rival = m_motos[i];
+                if (rival.GetComponent<moto>().m_count > player.GetComponent<moto>().m_count)
                 {
                     i_ranking++;
                 }
-                else if (temp0.GetComponent<moto>().m_count == temp.GetComponent<moto>().m_count)
+                else if (rival.GetComponent<moto>().m_count == player.GetComponent<moto>().m_count)
                 {
-                    if (temp0.GetComponent<moto>().m_point_id > temp.GetComponent<moto>().m_point_id)
+                    if (rival.GetComponent<moto>().m_point_id > player.GetComponent<moto>().m_point_id)
                     {
                         i_ranking++;
                     }
-                    else if (temp0.GetComponent<moto>().m_point_id == temp.GetComponent<moto>().m_point_id)
+                    else if (rival.GetComponent<moto>().m_point_id == player.GetComponent<moto>().m_point_id)
                     {
-                        r_pos = temp.GetComponent<moto>().m_target_pos - temp.GetComponent<moto>().transform.position;
+                        r_pos = player.GetComponent<moto>().m_target_pos - player.GetComponent<moto>().transform.position;
                         float st_00 = r_pos.magnitude;
-                        r_pos = temp0.GetComponent<moto>().m_target_pos - temp0.GetComponent<moto>().transform.position;
+                        r_pos = rival.GetComponent<moto>().m_target_pos - rival.GetComponent<moto>().transform.position;
                         float st_01 = r_pos.magnitude;
                         if (st_00 > st_01)
                         {
@@ -1365,8 +1365,8 @@ public class autodrome : MonoBehaviour {
                                             moto.transform.position.z / m_minmap_size, 0);
                 point.transform.localPosition = _set;
             }
-            float temp_own_speed = temp.GetComponent<moto>().m_speed;
-            float temp_own_maxspeed = temp.GetComponent<moto>().m_max_speed;
+            float temp_own_speed = player.GetComponent<moto>().m_speed;
+            float temp_own_maxspeed = player.GetComponent<moto>().m_max_speed;
             // The needle angle is linear in speed, with full deflection at 1.5 times max speed.
             // Angle = -36 - 280 * speed / (1.5 * max), clamped at -318.
             float ry = -280 * (temp_own_speed / (temp_own_maxspeed * 1.5f)) - 36;
@@ -1389,9 +1389,9 @@ public class autodrome : MonoBehaviour {
             m_speed_label.text = speed_kmh.ToString() + "KM/H";
             // The lap label shows the current lap out of 2 and stops updating once the race is
             // over.
-            if (temp.GetComponent<moto>().m_arrive < 2)
+            if (player.GetComponent<moto>().m_arrive < 2)
             {
-                m_quan_label.text = (temp.GetComponent<moto>().m_arrive + 1).ToString() + "/2";
+                m_quan_label.text = (player.GetComponent<moto>().m_arrive + 1).ToString() + "/2";
             }
             if (m_ranking != i_ranking)
             {

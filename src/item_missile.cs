@@ -102,16 +102,16 @@ public class item_missile : MonoBehaviour {
 							item.GetComponent<moto>().m_speed = 0;
 									m_life = 100;                                    
 		        }
-									float angel = (float)PointToAngle (transform.position, item.transform.position, 1);
+									float angle = (float)PointToAngle (transform.position, item.transform.position, 1);
 									// Turns the math angle into Unity yaw (0 along +z, clockwise):
 									// +z gives π/2, which becomes 0°; +x gives 0, which becomes
 									// 90°.
-									angel = -angel / 3.14f * 180f + 90;
-										if (angel < 0)
-									angel = 360 + angel;// back　0 - 360
+									angle = -angle / 3.14f * 180f + 90;
+										if (angle < 0)
+									angle = 360 + angle;// back　0 - 360
 
 			
-			float cha = Mathf.Abs(angel - transform.localEulerAngles.y);
+			float cha = Mathf.Abs(angle - transform.localEulerAngles.y);
 			
 			
 			if(dis.magnitude < mindis){
@@ -135,47 +135,47 @@ public class item_missile : MonoBehaviour {
 						m_target_moto = target;
 			
            
-            float topangel = transform.localEulerAngles.y;
+            float heading = transform.localEulerAngles.y;
 			
             Vector3 fly = new Vector3(0, 0, 0);
 			
 			
 			if(m_target_moto)
 			{
-			float angel = (float)PointToAngle (transform.position, m_target_moto.transform.position, 1);
-			angel = -angel / 3.14f * 180f + 90;
-			if (angel < 0)
-				angel = 360 + angel;// back　0 - 360
+			float angle = (float)PointToAngle (transform.position, m_target_moto.transform.position, 1);
+			angle = -angle / 3.14f * 180f + 90;
+			if (angle < 0)
+				angle = 360 + angle;// back　0 - 360
 			
 			
 			
-			float cha = transform.eulerAngles.y - angel;
+			float cha = transform.eulerAngles.y - angle;
 			
 			
 			// Wraps the difference into -180 to 180 so the missile turns the short way, at 60° per
 			// second.
 			if(cha < -180)
-				cha = angel + 360 - transform.localEulerAngles.y;
+				cha = angle + 360 - transform.localEulerAngles.y;
 			if(cha > 180)
-				cha = angel - (transform.localEulerAngles.y + 360);
+				cha = angle - (transform.localEulerAngles.y + 360);
 			
 			// 发现目标并转向
 			if(cha > 0)
-				topangel -= 60* Time.deltaTime;   
+				heading -= 60* Time.deltaTime;   
 			else if(cha < 0)
-				topangel += 60* Time.deltaTime; 
+				heading += 60* Time.deltaTime; 
 			
-			topangel %= 360;
+			heading %= 360;
 			
 			}
 			// 朝目标飞去
-			fly.x = (float)System.Math.Sin(topangel / 180f * 3.1415) * m_speed;
-			fly.z = (float)System.Math.Cos(topangel / 180f * 3.1415) * m_speed;
+			fly.x = (float)System.Math.Sin(heading / 180f * 3.1415) * m_speed;
+			fly.z = (float)System.Math.Cos(heading / 180f * 3.1415) * m_speed;
 			
 			// 控制飞行高度 射线探目标
 			fly.y = 0;
 			fly *= Time.deltaTime;
-			transform.localEulerAngles = new Vector3(0, topangel, 0);
+			transform.localEulerAngles = new Vector3(0, heading, 0);
 			transform.position += fly;
 			
 			Vector3 pos = transform.position;

@@ -94,12 +94,12 @@ public class login : MonoBehaviour {
 		// GameObject.Find sees only active objects, so day_0 to day_6 are styled only while the
 		// panel is active.
 		for(int i=0;i<7&&m_reward_panel.activeSelf;i++){
-			GameObject angle = GameObject.Find("day_"+i);
+			GameObject day = GameObject.Find("day_"+i);
 			
 			if(m_reward == i)
-				angle.GetComponent<UIPanel> ().alpha = 1;
+				day.GetComponent<UIPanel> ().alpha = 1;
 			else
-				angle.GetComponent<UIPanel> ().alpha = 0.2f;
+				day.GetComponent<UIPanel> ().alpha = 0.2f;
 		}
 	}
 	

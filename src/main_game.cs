@@ -6,7 +6,7 @@ using System.Xml;
 using System.IO;
 
 /// <summary>
-/// Bike template from t_moto; m_farce holds the force attribute.
+/// Bike template from t_moto.
 /// </summary>
 public class s_moto
 {
@@ -17,7 +17,7 @@ public class s_moto
 	
 	public float 	m_speed;
 	public float	m_controllability;
-	public float	m_farce;
+	public float	m_force;
 	public int		m_gold;
 	
 	public float m_rmb;
@@ -279,7 +279,7 @@ public class main_game :  MonoBehaviour  {
 			
 			m.m_controllability = float.Parse(_song.GetAttribute("controllability"));
 			m.m_speed = float.Parse(_song.GetAttribute("speed"));
-			m.m_farce = float.Parse(_song.GetAttribute("force"));
+			m.m_force = float.Parse(_song.GetAttribute("force"));
 			m.m_gold = int.Parse(_song.GetAttribute("gold"));
 			m.m_name = _song.GetAttribute("name");
 			m.m_show_name = _song.GetAttribute("show_name");

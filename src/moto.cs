@@ -80,8 +80,8 @@ public class moto : MonoBehaviour {
     /// <param name="name"></param>
     public void set_moto(string name) {
         Debug.Log(name + "    : devtester");
-        GameObject moto = Resources.Load("unit/" + name) as GameObject;
-        GameObject obj = Instantiate(moto) as GameObject;
+        GameObject prefab = Resources.Load("unit/" + name) as GameObject;
+        GameObject obj = Instantiate(prefab) as GameObject;
         obj.transform.parent = m_moto_bady;
         obj.transform.localPosition = new Vector3(0,0,0);
         obj.transform.localEulerAngles = new Vector3(0, 0, 0);
@@ -490,30 +490,30 @@ public class moto : MonoBehaviour {
         }
 
         //角度转换－－－－－－－－－begin
-        Vector3 uFrw = new Vector3(0, 0, 0); //左前方的方向向向   L
-        Vector3 uLft = new Vector3(0, 0, 0); //右前方的方向       R
+        Vector3 left_dir = new Vector3(0, 0, 0); //左前方的方向向向   L
+        Vector3 right_dir = new Vector3(0, 0, 0); //右前方的方向       R
 
-        uFrw.x = Mathf.Sin((angle - 90) * 0.017444445f);
-        uFrw.z = Mathf.Cos((angle - 90) * 0.017444445f);
-        uLft.x = Mathf.Sin((angle + 90) * 0.017444445f);
-        uLft.z = Mathf.Cos((angle + 90) * 0.017444445f);
+        left_dir.x = Mathf.Sin((angle - 90) * 0.017444445f);
+        left_dir.z = Mathf.Cos((angle - 90) * 0.017444445f);
+        right_dir.x = Mathf.Sin((angle + 90) * 0.017444445f);
+        right_dir.z = Mathf.Cos((angle + 90) * 0.017444445f);
 
-        if (Physics.Raycast(transform.position + new Vector3(0, 2, 0), uFrw, out hit))
+        if (Physics.Raycast(transform.position + new Vector3(0, 2, 0), left_dir, out hit))
         {
             if (hit.transform.gameObject.layer == m_road_layer)
             {
-                // uFrw.z and uLft.z are reused to hold the side-ray hit distances. If a ray misses
-                // the road, the field keeps its unit-vector component (-1..1), and that is also
-                // below m_min_collide_dis.
-                uFrw.z = hit.distance;
+                // left_dir.z and right_dir.z are reused to hold the side-ray hit distances. If a ray
+                // misses the road, the field keeps its unit-vector component (-1..1), and that is
+                // also below m_min_collide_dis.
+                left_dir.z = hit.distance;
             }
         }
 
-        if (Physics.Raycast(transform.position + new Vector3(0, 2, 0), uLft, out hit))
+        if (Physics.Raycast(transform.position + new Vector3(0, 2, 0), right_dir, out hit))
         {
             if (hit.transform.gameObject.layer == m_road_layer)
             {
-                uLft.z = hit.distance;
+                right_dir.z = hit.distance;
             }
         }
 
@@ -613,11 +613,11 @@ public class moto : MonoBehaviour {
         }
 
         //碰撞加强角度
-        if (uFrw.z < m_min_collide_dis || uLft.z < m_min_collide_dis)
+        if (left_dir.z < m_min_collide_dis || right_dir.z < m_min_collide_dis)
         {
             // When the bike is near either road edge, lean is pushed by the difference of the two
             // side distances, so it steers away from the nearer wall.
-            m_moto_angle.z += (uFrw.z - uLft.z) * 0.1f;
+            m_moto_angle.z += (left_dir.z - right_dir.z) * 0.1f;
         }
         //速度不同步则受控制
         if (m_moto_angle.z != m_rotateSpeed)

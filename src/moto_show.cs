@@ -658,18 +658,17 @@ public class moto_show : MonoBehaviour
 				{
 					name = sys.app.m_player_id;
 				}
-				// Here true means "not yet in the list".
-				bool dup = true;
+				bool is_new = true;
 
 				for(int i = 0;i<sys.app.m_temp_player_name.Count;i++)
 				{
 					if((string)sys.app.m_temp_player_name[i] == name)
 					{
-						dup = false;
+						is_new = false;
 					}
 				}
 				
-				if(dup)
+				if(is_new)
 				{
 					sys.app.m_temp_player_name.Add(name);
 				}
@@ -766,7 +765,7 @@ public class moto_show : MonoBehaviour
 			
 			m_moto_speed = moto.m_speed;
 			m_moto_controllability = moto.m_controllability;
-			m_moto_force = moto.m_farce;
+			m_moto_force = moto.m_force;
 			
 			m_speed.fillAmount = 0;
 			m_force.fillAmount = 0;
@@ -889,34 +888,34 @@ public class moto_show : MonoBehaviour
 			
 			for(int i = 0;i<m_maps.Count;i++)
 			{
-				GameObject pint = (m_maps[i] as GameObject);
+				GameObject card = m_maps[i] as GameObject;
 				
 				float star = (int)sys.app.m_top_star[i];
-				pint.transform.FindChild("xing").FindChild("star_1").gameObject.SetActive(star >= 1);
-				pint.transform.FindChild("xing").FindChild("star_2").gameObject.SetActive(star >= 2);
-				pint.transform.FindChild("xing").FindChild("star_3").gameObject.SetActive(star >= 3);
+				card.transform.FindChild("xing").FindChild("star_1").gameObject.SetActive(star >= 1);
+				card.transform.FindChild("xing").FindChild("star_2").gameObject.SetActive(star >= 2);
+				card.transform.FindChild("xing").FindChild("star_3").gameObject.SetActive(star >= 3);
 				
 				if(m_map_id == i)
 				{
 					// Cards are 280 units apart. Map 3 scrolls the strip to x = -840.
 					Vector3 p = new Vector3(-m_map_id*280,0,0);
-					pint.transform.parent.parent.GetComponent<SpringPanel>().target = p;
-					pint.GetComponent<UIPanel>().alpha = 1;
-					pint.transform.localScale = new Vector3(1,1,1);
+					card.transform.parent.parent.GetComponent<SpringPanel>().target = p;
+					card.GetComponent<UIPanel>().alpha = 1;
+					card.transform.localScale = new Vector3(1,1,1);
 				}
 				else
 				{
-					pint.transform.localScale = new Vector3(0.8f,0.8f,0.8f);
-					pint.GetComponent<UIPanel>().alpha = 0.6f;
+					card.transform.localScale = new Vector3(0.8f,0.8f,0.8f);
+					card.GetComponent<UIPanel>().alpha = 0.6f;
 				}
 				
 				if((int)sys.app.m_autodrome[i] > 0)
 				{
-					pint.transform.Find("lock").gameObject.SetActive(false);
+					card.transform.Find("lock").gameObject.SetActive(false);
 				}
 				else
 				{
-					pint.transform.Find("lock").gameObject.SetActive(true);
+					card.transform.Find("lock").gameObject.SetActive(true);
 				}
 			}
 			
