@@ -270,21 +270,21 @@ public class main_game :  MonoBehaviour  {
 		_xmldoc.LoadXml(txt.text);
 		
 		XmlElement xml_root = _xmldoc.DocumentElement;
-		XmlNodeList xmltou = xml_root.SelectNodes ("moto");
-		foreach (XmlElement _song in xmltou) 
+		XmlNodeList nodes = xml_root.SelectNodes ("moto");
+		foreach (XmlElement node in nodes) 
 		{
 			s_moto m = new s_moto();
 			
 			
 			
-			m.m_controllability = float.Parse(_song.GetAttribute("controllability"));
-			m.m_speed = float.Parse(_song.GetAttribute("speed"));
-			m.m_force = float.Parse(_song.GetAttribute("force"));
-			m.m_gold = int.Parse(_song.GetAttribute("gold"));
-			m.m_name = _song.GetAttribute("name");
-			m.m_show_name = _song.GetAttribute("show_name");
-			m.m_anim = _song.GetAttribute("anim");
-			m.m_rmb = float.Parse(_song.GetAttribute("rmb"));
+			m.m_controllability = float.Parse(node.GetAttribute("controllability"));
+			m.m_speed = float.Parse(node.GetAttribute("speed"));
+			m.m_force = float.Parse(node.GetAttribute("force"));
+			m.m_gold = int.Parse(node.GetAttribute("gold"));
+			m.m_name = node.GetAttribute("name");
+			m.m_show_name = node.GetAttribute("show_name");
+			m.m_anim = node.GetAttribute("anim");
+			m.m_rmb = float.Parse(node.GetAttribute("rmb"));
 			
 			Debug.Log("摩托模板"+m.m_name);
 			m_t_moto.Add(m);
@@ -298,23 +298,23 @@ public class main_game :  MonoBehaviour  {
 		_xmldoc.LoadXml(txt.text);
 		
 		xml_root = _xmldoc.DocumentElement;
-		xmltou = xml_root.SelectNodes ("map");
-		foreach (XmlElement _song in xmltou) 
+		nodes = xml_root.SelectNodes ("map");
+		foreach (XmlElement node in nodes) 
 		{
 			s_map m = new s_map();
 			
 			
-			m.m_show_name = _song.GetAttribute("name_show");
-			m.m_name = _song.GetAttribute("name");
-			m.m_point = _song.GetAttribute("point");
-			m.m_swa = _song.GetAttribute("swa");
-			m.m_npc_moto = int.Parse(_song.GetAttribute("npc_moto"));
-			m.m_gold = int.Parse(_song.GetAttribute("gold"));
-			m.m_reward = int.Parse(_song.GetAttribute("reward"));
-			m.m_minmap = _song.GetAttribute("min_map");
-			m.m_round = int.Parse(_song.GetAttribute("round"));
-			XmlNodeList xmltu = _song.SelectNodes ("performance");
-			foreach (XmlElement y in xmltu) 
+			m.m_show_name = node.GetAttribute("name_show");
+			m.m_name = node.GetAttribute("name");
+			m.m_point = node.GetAttribute("point");
+			m.m_swa = node.GetAttribute("swa");
+			m.m_npc_moto = int.Parse(node.GetAttribute("npc_moto"));
+			m.m_gold = int.Parse(node.GetAttribute("gold"));
+			m.m_reward = int.Parse(node.GetAttribute("reward"));
+			m.m_minmap = node.GetAttribute("min_map");
+			m.m_round = int.Parse(node.GetAttribute("round"));
+			XmlNodeList performances = node.SelectNodes ("performance");
+			foreach (XmlElement y in performances) 
 			{
 				m.m_performance.Add(float.Parse(y.GetAttribute("value")));
 			}
@@ -330,20 +330,20 @@ public class main_game :  MonoBehaviour  {
 		_xmldoc.LoadXml(txt.text);
 		
 		xml_root = _xmldoc.DocumentElement;
-		xmltou = xml_root.SelectNodes ("directer");
-		foreach (XmlElement _song in xmltou) 
+		nodes = xml_root.SelectNodes ("directer");
+		foreach (XmlElement node in nodes) 
 		{
 			s_directer m = new s_directer();
 			
 			
 			
-			m.m_name = _song.GetAttribute("name");
-			m.m_show_name = _song.GetAttribute("show_name");
-			m.m_gold = int.Parse(_song.GetAttribute("gold"));
-			m.m_rmb = float.Parse(_song.GetAttribute("rmb"));
-			m.m_tili = float.Parse(_song.GetAttribute("tili"));
-			m.m_jiqiao = float.Parse(_song.GetAttribute("jiqiao"));
-			m.m_pinghen = float.Parse(_song.GetAttribute("pinghen"));
+			m.m_name = node.GetAttribute("name");
+			m.m_show_name = node.GetAttribute("show_name");
+			m.m_gold = int.Parse(node.GetAttribute("gold"));
+			m.m_rmb = float.Parse(node.GetAttribute("rmb"));
+			m.m_tili = float.Parse(node.GetAttribute("tili"));
+			m.m_jiqiao = float.Parse(node.GetAttribute("jiqiao"));
+			m.m_pinghen = float.Parse(node.GetAttribute("pinghen"));
 			
 			Debug.Log("车手模板"+m.m_name);
 			m_t_directer.Add(m);
@@ -357,16 +357,16 @@ public class main_game :  MonoBehaviour  {
 		_xmldoc.LoadXml(txt.text);
 		
 		xml_root = _xmldoc.DocumentElement;
-		xmltou = xml_root.SelectNodes ("common");
-		foreach (XmlElement _song in xmltou) 
+		nodes = xml_root.SelectNodes ("common");
+		foreach (XmlElement node in nodes) 
 		{
 			
 			
-			Debug.Log("共用参数"+_song.GetAttribute("key")+"="+_song.GetAttribute("value"));
+			Debug.Log("共用参数"+node.GetAttribute("key")+"="+node.GetAttribute("value"));
 			
 			
 			// A duplicate key throws ArgumentException.
-			m_commons.Add(_song.GetAttribute("key"),_song.GetAttribute("value"));
+			m_commons.Add(node.GetAttribute("key"),node.GetAttribute("value"));
 			
 		}
 		
