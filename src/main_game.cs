@@ -559,25 +559,10 @@ public class main_game :  MonoBehaviour  {
 		if (sys.app.m_mass < 10 && sys.app.m_time < sys.app.get_tick())
 		{
 			long pos = (get_tick() - m_time) / (300) ;
-			// Example: 700 s elapsed adds 3 points and sets m_time to now + 200, what is left of 300.
-			if((int)pos > 0){
-				
-				
-				m_mass += (int)pos + 1 ;
-				
-				if((get_tick() - m_time) % 300 == 0){
-					m_time = sys.app.get_tick() + 300 ;
-				}else{
-					m_time = get_tick() + 300 - (get_tick() - m_time) % 300 ;
-				}
-				
-				
-			}else{
-				// With under 300 s elapsed, one point is still added and m_time moves 300 s on.
-				m_mass += 1 ;
-				
-				m_time = m_time +300;
-			}
+			// The point due at the mark and one per full 300 s after it are added, and the mark moves
+			// 300 s on for each: 700 s past adds 3 points and the next comes in 200 s.
+			m_mass += (int)pos + 1 ;
+			m_time += (pos + 1) * 300 ;
 			
 		}
 		
